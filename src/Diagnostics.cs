@@ -3,7 +3,6 @@ using System.Linq;
 using HarmonyLib;
 using Jotunn.Managers;
 using UnityEngine;
-using UnityEngine.Audio;
 #nullable disable
 #pragma warning disable CS0109
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Jotunn.Utils;
 using UnityEngine;
-using UnityEngine.Rendering;
 #nullable disable
 
 namespace MeatCrimes
