@@ -1,8 +1,9 @@
-// Stand-in for Unity's engine: only the members the mod calls. Objects, components and child
-// objects live in memory, and textures hold real pixels that are copied and read back.
+// Stand-in for Unity's engine: only the members the mod calls. Objects live in memory, and
+// textures hold real pixels, row by row from the bottom left.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -10,6 +11,14 @@ namespace UnityEngine
     {
         public string name;
         public static implicit operator bool(Object o) => o is not null;
+        /// <summary>Copies the object, its child objects and its components' data; assets stay shared.</summary>
+        public static GameObject Instantiate(GameObject original)
+        {
+            GameObject copy = (GameObject)original.MemberwiseClone();
+            copy.components = original.components.Select(c => c.CopyTo(copy)).ToList();
+            copy.children = original.children.Select(Instantiate).ToList();
+            return copy;
+        }
     }
 
     public class GameObject : Object
@@ -18,16 +27,20 @@ namespace UnityEngine
         internal List<GameObject> children = new List<GameObject>();
         public GameObject(string name) { this.name = name; AddComponent<Transform>(); }
         public Transform transform => (Transform)components[0];
-        public T AddComponent<T>() where T : Component, new()
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        /// <summary>Calls the new component's Awake, as Unity does.</summary>
+        public Component AddComponent(Type type)
         {
-            T component = new T { gameObject = this };
+            Component component = (Component)Activator.CreateInstance(type);
+            component.gameObject = this;
             components.Add(component);
+            type.GetMethod("Awake", BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(component, null);
             return component;
         }
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        /// <summary>This object's components, then those of every object below it; nothing is inactive here.</summary>
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
+        public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        /// <summary>This object's components, then those of every object below it.</summary>
+        public T[] GetComponentsInChildren<T>(bool includeInactive) =>
             components.OfType<T>().Concat(children.SelectMany(c => c.GetComponentsInChildren<T>(includeInactive))).ToArray();
     }
 
@@ -36,7 +49,13 @@ namespace UnityEngine
         public GameObject gameObject;
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
+        internal virtual Component CopyTo(GameObject owner)
+        {
+            Component copy = (Component)MemberwiseClone();
+            copy.gameObject = owner;
+            return copy;
+        }
     }
 
     public class Transform : Component
@@ -49,15 +68,15 @@ namespace UnityEngine
     public class ParticleSystem : Component { }
     public class AudioSource : Component { }
     public class AudioClip : Object { }
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
 
     public class Renderer : Component
     {
         Material[] materials = new Material[0];
-        /// <summary>Hands out a copy of the array and keeps a copy of what it is given, as Unity does.</summary>
+        /// <summary>Gets and sets copies of the array, as Unity does.</summary>
         public Material[] sharedMaterials { get => (Material[])materials.Clone(); set => materials = (Material[])value.Clone(); }
     }
-    public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
 
     public class Material : Object
     {
@@ -68,10 +87,9 @@ namespace UnityEngine
 
     public enum TextureFormat { RGBA32 }
     public enum RenderTextureFormat { ARGB32 }
-    public enum TextureWrapMode { Repeat, Clamp }
-    public enum FilterMode { Point, Bilinear }
+    public enum TextureWrapMode { Repeat }
+    public enum FilterMode { Bilinear }
 
-    /// <summary>Pixels are stored row by row from the bottom left, as Unity reads them.</summary>
     public class Texture : Object
     {
         public int width, height;
@@ -84,12 +102,12 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : base(width, height) { }
-        /// <summary>Copies a rectangle of RenderTexture.active into this texture at the given place.</summary>
+        /// <summary>Copies a rectangle of RenderTexture.active to the given place.</summary>
         public void ReadPixels(Rect source, int destX, int destY)
         {
             RenderTexture from = RenderTexture.active;
-            for (int y = 0; y < (int)source.height; ++y)
-                for (int x = 0; x < (int)source.width; ++x)
+            for (int y = 0; y < source.height; ++y)
+                for (int x = 0; x < source.width; ++x)
                     pixels[(destY + y) * width + destX + x] = from.pixels[((int)source.y + y) * from.width + (int)source.x + x];
         }
         public Color[] GetPixels() => (Color[])pixels.Clone();
@@ -102,12 +120,11 @@ namespace UnityEngine
         public static RenderTexture active;
         RenderTexture(int width, int height) : base(width, height) { }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) => new RenderTexture(width, height);
-        public static void ReleaseTemporary(RenderTexture temp) => temp.pixels = null;
+        public static void ReleaseTemporary(RenderTexture temporary) { }
     }
 
     public static class Graphics
     {
-        /// <summary>Copies the source's pixels into a target of the same size.</summary>
         public static void Blit(Texture source, RenderTexture dest) => dest.pixels = (Color[])source.pixels.Clone();
     }
 

@@ -1,7 +1,8 @@
 // Stand-ins for the game's own types that the mod calls, in the global namespace as the game
-// has them: the item and prefab databases of a loaded world, items, recipes and effects.
+// has them, and for the host that makes the vanilla prefabs and loads a world.
 using System.Collections.Generic;
 using System.Linq;
+using Jotunn.Managers;
 using UnityEngine;
 
 public class ObjectDB : MonoBehaviour
@@ -22,18 +23,32 @@ public class ZNetScene : MonoBehaviour
 public class ItemDrop : MonoBehaviour
 {
     public ItemData m_itemData = new ItemData();
+    /// <summary>A copy gets its own item data, as Unity copies serialized fields.</summary>
+    internal override Component CopyTo(GameObject owner)
+    {
+        ItemDrop copy = (ItemDrop)base.CopyTo(owner);
+        copy.m_itemData = m_itemData.Copy();
+        return copy;
+    }
 
     public class ItemData
     {
         public SharedData m_shared = new SharedData();
+        internal ItemData Copy()
+        {
+            ItemData copy = (ItemData)MemberwiseClone();
+            copy.m_shared = (SharedData)m_shared.Copy();
+            return copy;
+        }
 
         public class SharedData
         {
-            public string m_name = "", m_description = "";
+            public string m_name, m_description;
             public int m_maxStackSize = 1;
             public float m_food, m_foodStamina, m_foodRegen, m_foodBurnTime;
-            public Sprite[] m_icons = new Sprite[0];
+            public Sprite[] m_icons;
             public StatusEffect m_consumeStatusEffect;
+            internal object Copy() => MemberwiseClone();
         }
     }
 }
@@ -41,10 +56,9 @@ public class ItemDrop : MonoBehaviour
 public class Recipe : ScriptableObject
 {
     public ItemDrop m_item;
-    public int m_amount = 1;
+    public int m_amount, m_minStationLevel;
     public CraftingStation m_craftingStation;
-    public int m_minStationLevel = 1;
-    public Piece.Requirement[] m_resources = new Piece.Requirement[0];
+    public Piece.Requirement[] m_resources;
 }
 
 public class Piece : MonoBehaviour
@@ -52,11 +66,9 @@ public class Piece : MonoBehaviour
     public class Requirement
     {
         public ItemDrop m_resItem;
-        public int m_amount = 1;
+        public int m_amount;
     }
 }
-
-public class CraftingStation : MonoBehaviour { }
 
 public class StatusEffect : ScriptableObject
 {
@@ -70,6 +82,65 @@ public class EffectList
     public class EffectData { public GameObject m_prefab; }
 }
 
+public class CraftingStation : MonoBehaviour { }
 public class ZNetView : MonoBehaviour { }
-public class ZSFX : MonoBehaviour { public AudioClip[] m_audioClips = new AudioClip[0]; }
 public class Floating : MonoBehaviour { }
+public class ZSFX : MonoBehaviour { public AudioClip[] m_audioClips; }
+
+public class Console : MonoBehaviour
+{
+    public static Console instance = new GameObject("Console").AddComponent<Console>();
+    public void Print(string text) => System.Console.WriteLine(text);
+    public void TryRunCommand(string text) => CommandManager.Instance.Run(text);
+}
+
+public static class Host
+{
+    static readonly List<GameObject> vanilla = new List<GameObject>();
+
+    /// <summary>Makes the vanilla prefabs as blank placeholders, then tells Jotunn that they can be cloned.</summary>
+    public static void Start()
+    {
+        Texture2D blank = new Texture2D(2, 2, TextureFormat.RGBA32, false);
+        foreach (string name in new[] { "RawMeat", "TurnipStew", "SerpentStew", "PiquantPie", "Carrot", "Mushroom", "Turnip", "Onion", "OatFlour", "Lingonberry", "Sap", "Pukeberries" }) {
+            GameObject item = Add(name);
+            item.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material { mainTexture = blank } };
+            item.AddComponent<Floating>();
+            item.AddComponent<ItemDrop>().m_itemData.m_shared.m_icons = new[] { Sprite.Create(blank, new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f)) };
+        }
+        vanilla[^1].GetComponent<ItemDrop>().m_itemData.m_shared.m_consumeStatusEffect = new StatusEffect {
+            m_startEffects = { m_effectPrefabs = new[] { new EffectList.EffectData { m_prefab = new GameObject("vfx_Puke") } } }
+        };
+        Add("piece_cauldron").AddComponent<CraftingStation>();
+        Add("sfx_ghost_idle").AddComponent<ZNetView>();
+        Child(Add("Flies")).AddComponent<ParticleSystem>();
+        GameObject buzz = Child(Add("piece_beehive"));
+        buzz.AddComponent<AudioSource>();
+        buzz.AddComponent<ZSFX>().m_audioClips = new[] { new AudioClip { name = "Insect_FlySwarmLoop1" } };
+        PrefabManager.Instance.VanillaPrefabsAvailable(vanilla);
+    }
+
+    /// <summary>Creates ObjectDB and ZNetScene with the vanilla prefabs, then lets Jotunn add the mods' items.</summary>
+    public static void LoadWorld()
+    {
+        GameObject main = new GameObject("_GameMain");
+        ObjectDB.instance = main.AddComponent<ObjectDB>();
+        ZNetScene.instance = main.AddComponent<ZNetScene>();
+        ObjectDB.instance.m_items.AddRange(vanilla.Where(p => p.GetComponent<ItemDrop>()));
+        ZNetScene.instance.m_prefabs.AddRange(vanilla);
+        ItemManager.Instance.AddToWorld();
+    }
+
+    static GameObject Add(string name)
+    {
+        vanilla.Add(new GameObject(name));
+        return vanilla[^1];
+    }
+
+    static GameObject Child(GameObject parent)
+    {
+        GameObject child = new GameObject("child");
+        child.transform.SetParent(parent.transform);
+        return child;
+    }
+}

@@ -1,26 +1,67 @@
+using System.IO;
+using System.Linq;
+using Jotunn.Managers;
 using MeatCrimes;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One class, so the tests share the game's static state one at a time.</summary>
+/// <summary>One class: the tests share one loaded plugin and the game's static state.</summary>
 public class MeatCrimesTests
 {
+    static MeatCrimesTests()
+    {
+        new GameObject("BepInEx_Manager").AddComponent<Plugin>();
+        Host.Start();
+    }
+
+    [Fact]
+    public void CheckPassesEverythingInALoadedWorld()
+    {
+        Host.LoadWorld();
+        string output = Check();
+        Assert.DoesNotContain("FAIL", output);
+        Assert.Equal(16, output.Split("PASS").Length - 1);
+        foreach (Dish dish in Content.Dishes)
+            Assert.Contains($"{dish.Prefab}: {dish.Health} HP / {dish.Stamina} stamina / {dish.Regen} HP per tick / {dish.Duration}s", output);
+        Assert.Equal("Meat", LocalizationManager.Instance.TryTranslate(Content.MeatToken));
+    }
+
+    [Fact]
+    public void CheckStopsBeforeAWorld()
+    {
+        ObjectDB.instance = null;
+        string[] lines = Check().Trim().Split('\n');
+        Assert.Equal(3, lines.Length);
+        Assert.Equal("Enter a world before running meatcrimes_check.", lines[2]);
+    }
+
+    [Fact]
+    public void CheckFailsWhatDiffersFromContent()
+    {
+        Host.LoadWorld();
+        ObjectDB db = ObjectDB.instance;
+        db.m_recipes.First(r => r.m_item.gameObject.name == Content.Peas).m_amount = 2;
+        db.m_recipes.First(r => r.m_item.gameObject.name == Content.Potluck).m_resources[0].m_amount = 9;
+        db.m_items.Remove(db.GetItemPrefab(Content.Supper));
+        string output = Check();
+        Assert.Contains("FAIL: recipe " + Content.Peas, output);
+        Assert.Contains("FAIL: recipe " + Content.Potluck, output);
+        Assert.Contains("PASS: recipe " + Content.Supper, output);
+        Assert.Contains("FAIL: missing item " + Content.Supper, output);
+    }
+
     [Fact]
     public void MeatArtTintsCopiesAndLeavesTheOriginals()
     {
-        Texture2D texture = Pixels(new Color(0.5f, 0.2f, 0f, 0.4f));
-        Texture2D atlas = Pixels(new Color(0f, 0f, 0f), new Color(0f, 0f, 0f), new Color(0.5f, 0f, 0f), new Color(0.5f, 0f, 0f));
-        Material material = new Material { name = "Skin", mainTexture = texture };
+        Texture2D texture = Pixels(new Color(0.5f, 0.2f, 0f, 0.4f)), atlas = Pixels(new Color(0f, 0f, 0f), new Color(0.5f, 0f, 0f));
+        Material material = new Material { mainTexture = texture };
         GameObject prefab = new GameObject("Item"), child = new GameObject("Child");
         child.transform.SetParent(prefab.transform);
-        MeshRenderer mesh = prefab.AddComponent<MeshRenderer>();
-        SkinnedMeshRenderer skin = child.AddComponent<SkinnedMeshRenderer>();
-        Renderer particles = child.AddComponent<Renderer>();
+        Renderer mesh = prefab.AddComponent<MeshRenderer>(), skin = child.AddComponent<SkinnedMeshRenderer>(), particles = child.AddComponent<Renderer>();
         mesh.sharedMaterials = skin.sharedMaterials = particles.sharedMaterials = new[] { material };
-        Sprite icon = Sprite.Create(atlas, new Rect(2f, 0f, 2f, 1f), new Vector2(0.5f, 0.5f));
-        Sprite[] icons = { icon };
-        ItemDrop drop = prefab.AddComponent<ItemDrop>();
-        drop.m_itemData.m_shared.m_icons = icons;
+        Sprite[] icons = { Sprite.Create(atlas, new Rect(1f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f)) };
+        ItemDrop.ItemData.SharedData s = prefab.AddComponent<ItemDrop>().m_itemData.m_shared;
+        s.m_icons = icons;
 
         MeatArt.Lighten(prefab);
 
@@ -29,12 +70,10 @@ public class MeatCrimesTests
         Assert.Equal(0.66f, copy.GetPixels()[0].r, 3);
         Assert.Equal(0.4f, copy.GetPixels()[0].a, 3);
         Assert.Same(material, particles.sharedMaterials[0]);
-        Texture2D cut = drop.m_itemData.m_shared.m_icons[0].texture;
-        Assert.Equal(2, cut.width);
-        Assert.All(cut.GetPixels(), p => Assert.Equal(0.66f, p.r, 3));
+        Assert.Equal(0.66f, Assert.Single(s.m_icons[0].texture.GetPixels()).r, 3);
         Assert.Same(texture, material.mainTexture);
         Assert.Equal(0.5f, texture.GetPixels()[0].r);
-        Assert.Same(icon, icons[0]);
+        Assert.Same(atlas, icons[0].texture);
     }
 
     static Texture2D Pixels(params Color[] row)
@@ -42,5 +81,13 @@ public class MeatCrimesTests
         Texture2D texture = new Texture2D(row.Length, 1, TextureFormat.RGBA32, false);
         texture.SetPixels(row);
         return texture;
+    }
+
+    static string Check()
+    {
+        StringWriter output = new StringWriter();
+        System.Console.SetOut(output);
+        global::Console.instance.TryRunCommand("meatcrimes_check");
+        return output.ToString();
     }
 }
