@@ -1,5 +1,6 @@
-// The host's part: loads the plugin as BepInEx does, makes the vanilla prefabs available, then
-// hands each line typed on standard input to the game console; the word `world` loads a world.
+// The host: loads the plugin as BepInEx does, makes the vanilla prefabs available, then hands
+// each typed line to the game console; `world` loads a world, `die` kills the player and lists
+// what lies in the world.
 using System;
 using System.IO;
 using System.Linq;
@@ -13,5 +14,9 @@ foreach (Type plugin in Assembly.LoadFrom(Path.Combine(AppContext.BaseDirectory,
 Host.Start();
 for (string line; (line = System.Console.ReadLine()) != null;) {
     if (line == "world") Host.LoadWorld();
+    else if (line == "die") {
+        Player.m_localPlayer.SetHealth(0f);
+        foreach (ItemDrop drop in ItemDrop.s_instances) System.Console.WriteLine($"{drop.m_itemData.m_stack} {drop.gameObject.name} at {drop.transform.position}");
+    }
     else global::Console.instance.TryRunCommand(line);
 }

@@ -1,12 +1,14 @@
 using BepInEx;
+using HarmonyLib;
 using Jotunn.Configs;
 using Jotunn.Entities;
 using Jotunn.Managers;
+using UnityEngine;
 #nullable disable
 
 namespace MeatCrimes
 {
-    /// <summary>The start that BepInEx loads: registers the texts, items, recipes and console command.</summary>
+    /// <summary>The start that BepInEx loads: registers the texts, items, recipes, console command and patches.</summary>
     [BepInPlugin(Guid, "Meat Crimes", "0.1.6")]
     [BepInDependency(Jotunn.Main.ModGuid)]
     public class Plugin : BaseUnityPlugin
@@ -18,6 +20,7 @@ namespace MeatCrimes
             LocalizationManager.Instance.GetLocalization().AddTranslation("English", Content.English);
             PrefabManager.OnVanillaPrefabsAvailable += AddItems;
             CommandManager.Instance.AddConsoleCommand(new CheckCommand());
+            new Harmony(Guid).PatchAll();
         }
 
         /// <summary>The event fires at every main menu start; the items are added the first time.</summary>
@@ -55,5 +58,13 @@ namespace MeatCrimes
         {
             foreach (string line in Diagnostics.Run()) Console.instance.Print(line);
         }
+    }
+
+    /// <summary>A fallen player leaves Content.DeathYield Meat where they fell.</summary>
+    [HarmonyPatch(typeof(Player), "OnDeath")]
+    internal static class DeathPatch
+    {
+        static void Prefix(Player __instance) =>
+            ItemDrop.DropItem(ObjectDB.instance.GetItemPrefab(Content.Meat).GetComponent<ItemDrop>().m_itemData, Content.DeathYield, __instance.transform.position, Quaternion.identity);
     }
 }

@@ -60,6 +60,7 @@ namespace UnityEngine
 
     public class Transform : Component
     {
+        public Vector3 position;
         public void SetParent(Transform parent) => parent.gameObject.children.Add(gameObject);
     }
 
@@ -149,6 +150,19 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
+    }
+
+    public struct Vector3
+    {
+        public float x, y, z;
+        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public override string ToString() => $"({x}, {y}, {z})";
+    }
+
+    public struct Quaternion
+    {
+        public float x, y, z, w;
+        public static Quaternion identity => new Quaternion { w = 1f };
     }
 
     public class Sprite : Object

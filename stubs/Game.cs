@@ -22,7 +22,15 @@ public class ZNetScene : MonoBehaviour
 
 public class ItemDrop : MonoBehaviour
 {
+    public static List<ItemDrop> s_instances = new List<ItemDrop>();
     public ItemData m_itemData = new ItemData();
+    public static void DropItem(ItemData item, int amount, Vector3 position, Quaternion rotation)
+    {
+        ItemDrop drop = Instantiate(item.m_dropPrefab).GetComponent<ItemDrop>();
+        drop.m_itemData.m_stack = amount;
+        drop.transform.position = position;
+        s_instances.Add(drop);
+    }
     /// <summary>A copy gets its own item data, as Unity copies serialized fields.</summary>
     internal override Component CopyTo(GameObject owner)
     {
@@ -34,6 +42,8 @@ public class ItemDrop : MonoBehaviour
     public class ItemData
     {
         public SharedData m_shared = new SharedData();
+        public GameObject m_dropPrefab;
+        public int m_stack = 1;
         internal ItemData Copy()
         {
             ItemData copy = (ItemData)MemberwiseClone();
@@ -82,6 +92,14 @@ public class EffectList
     public class EffectData { public GameObject m_prefab; }
 }
 
+public class Player : MonoBehaviour
+{
+    public static Player m_localPlayer;
+    /// <summary>Health that runs out ends in OnDeath, as in the game.</summary>
+    public void SetHealth(float health) { if (health <= 0f) OnDeath(); }
+    protected virtual void OnDeath() { }
+}
+
 public class CraftingStation : MonoBehaviour { }
 public class ZNetView : MonoBehaviour { }
 public class Floating : MonoBehaviour { }
@@ -89,7 +107,7 @@ public class ZSFX : MonoBehaviour { public AudioClip[] m_audioClips; }
 
 public class Console : MonoBehaviour
 {
-    public static Console instance = new GameObject("Console").AddComponent<Console>();
+    public static Console instance = new Console();
     public void Print(string text) => System.Console.WriteLine(text);
     public void TryRunCommand(string text) => CommandManager.Instance.Run(text);
 }
@@ -120,7 +138,7 @@ public static class Host
         PrefabManager.Instance.VanillaPrefabsAvailable(vanilla);
     }
 
-    /// <summary>Creates ObjectDB and ZNetScene with the vanilla prefabs, then lets Jotunn add the mods' items.</summary>
+    /// <summary>Creates ObjectDB and ZNetScene with the vanilla prefabs, lets Jotunn add the mods' items, and spawns the player.</summary>
     public static void LoadWorld()
     {
         GameObject main = new GameObject("_GameMain");
@@ -129,6 +147,9 @@ public static class Host
         ObjectDB.instance.m_items.AddRange(vanilla.Where(p => p.GetComponent<ItemDrop>()));
         ZNetScene.instance.m_prefabs.AddRange(vanilla);
         ItemManager.Instance.AddToWorld();
+        foreach (GameObject item in ObjectDB.instance.m_items) item.GetComponent<ItemDrop>().m_itemData.m_dropPrefab = item;
+        ItemDrop.s_instances.Clear();
+        Player.m_localPlayer = new GameObject("Player").AddComponent<Player>();
     }
 
     static GameObject Add(string name)

@@ -1,5 +1,4 @@
-// Stand-in for the Jotunn modding library: its managers keep what mods register and hand it
-// to the game.
+// Stand-in for the Jotunn modding library: its managers keep what mods register.
 using System;
 using System.Collections.Generic;
 using System.Linq;

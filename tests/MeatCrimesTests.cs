@@ -30,9 +30,7 @@ public class MeatCrimesTests
     public void CheckStopsBeforeAWorld()
     {
         ObjectDB.instance = null;
-        string[] lines = Check().Trim().Split('\n');
-        Assert.Equal(3, lines.Length);
-        Assert.Equal("Enter a world before running meatcrimes_check.", lines[2]);
+        Assert.EndsWith("screen center.\nEnter a world before running meatcrimes_check.\n", Check());
     }
 
     [Fact]
@@ -48,6 +46,15 @@ public class MeatCrimesTests
         Assert.Contains("FAIL: recipe " + Content.Potluck, output);
         Assert.Contains("PASS: recipe " + Content.Supper, output);
         Assert.Contains("FAIL: missing item " + Content.Supper, output);
+    }
+
+    [Fact]
+    public void AFallenPlayerLeavesDeathYieldMeat()
+    {
+        Host.LoadWorld();
+        Vector3 fell = Player.m_localPlayer.transform.position = new Vector3(1f, 2f, 3f);
+        Player.m_localPlayer.SetHealth(0f);
+        Assert.Equal(Content.DeathYield, ItemDrop.s_instances.Where(d => d.gameObject.name == Content.Meat && d.transform.position.Equals(fell)).Sum(d => d.m_itemData.m_stack));
     }
 
     [Fact]
