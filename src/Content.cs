@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 #nullable disable
-#pragma warning disable CS0109
 
 namespace MeatCrimes
 {

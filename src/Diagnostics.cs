@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using HarmonyLib;
 using Jotunn.Managers;
 using UnityEngine;
 #nullable disable
-#pragma warning disable CS0109
 
 namespace MeatCrimes
 {
