@@ -16,7 +16,7 @@ namespace MeatCrimes
         internal static IEnumerable<string> Run()
         {
             yield return "Meat Crimes 0.1.6 diagnostics (read-only)";
-            yield return $"Rest in Peas effect: { 6f }s (vanilla main stream starts at ~2s). Messages: screen center.";
+            yield return "Rest in Peas effect: 6s (vanilla main stream starts at ~2s). Messages: screen center.";
             // Both databases exist only once a world is loaded, and every later check reads from
             // them.
             if (!ObjectDB.instance || !ZNetScene.instance) {
@@ -61,7 +61,7 @@ namespace MeatCrimes
             ParticleSystem particles = flies ? flies.GetComponentInChildren<ParticleSystem>(true) : null;
             // The flies must have particles and no ZNetView anywhere beneath them, so the effect
             // stays local to one client.
-            yield return $"{(particles && !particles.GetComponentInChildren<ZNetView>(true) ? "PASS" : "FAIL")}: local flies particles ({ 6f }s)";
+            yield return $"{(particles && !particles.GetComponentInChildren<ZNetView>(true) ? "PASS" : "FAIL")}: local flies particles (6s)";
             GameObject beehive = PrefabManager.Instance.GetPrefab("piece_beehive");
             // Passes only if some ZSFX on the hive holds this named clip and also has an
             // AudioSource to play it through.
